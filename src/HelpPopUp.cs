@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The info popup; AvatarUI.OnInfo writes the description into des.
+/// </summary>
+public class HelpPopUp : MonoBehaviour
+{
+	public Text des;
+}
