@@ -9,7 +9,7 @@ namespace PlayFab
 	{
 		/// <summary>The custom ID signed in, null before the first sign-in.</summary>
 		public static string signedIn;
-		public static readonly Dictionary<string, string> UserData = new Dictionary<string, string> ();
+		public static readonly Dictionary<string, string> userData = new Dictionary<string, string> ();
 
 		public static void LoginWithCustomID (string customId, Action<string> onSuccess)
 		{
@@ -20,7 +20,7 @@ namespace PlayFab
 		public static void UpdateUserData (Dictionary<string, string> data)
 		{
 			foreach (KeyValuePair<string, string> pair in data)
-				UserData [pair.Key] = pair.Value;
+				userData [pair.Key] = pair.Value;
 		}
 	}
 }

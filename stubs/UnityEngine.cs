@@ -128,7 +128,7 @@ namespace UnityEngine
 			p?.children.Add (this);
 		}
 
-		public IEnumerator GetEnumerator () => children.ToList ().GetEnumerator ();
+		public IEnumerator GetEnumerator () => children.GetEnumerator ();
 	}
 
 	public class MonoBehaviour : Component

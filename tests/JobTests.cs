@@ -117,12 +117,12 @@ public class JobTests
 		Assert.Equal ("Bob", ES2.Load<string> ("playerName"));
 		Assert.Equal ("Bob", Find<AvatarUI> ("AvatarCard").playerName.text);
 		Assert.True (GameManager.Instance ().localPlayer.isLogin);
-		Assert.Equal ("Bob", PlayFabClientAPI.UserData ["playerName"]);
+		Assert.Equal ("Bob", PlayFabClientAPI.userData ["playerName"]);
 
 		OpenEditor ();
 		Run ("CharacterSellection(Clone) = Rob", "CharacterSellection(Clone) Next");
 		Assert.Equal ("Bob", PlayFabClientAPI.signedIn);
-		Assert.Equal ("Rob", PlayFabClientAPI.UserData ["playerName"]);
+		Assert.Equal ("Rob", PlayFabClientAPI.userData ["playerName"]);
 		Assert.Equal ("Close", SoundHandler.instance.soundSource.lastOneShot.name);
 	}
 
