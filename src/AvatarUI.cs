@@ -77,7 +77,7 @@ public class AvatarUI : MonoBehaviour
 	public void OpenPopup ()
 	{
 		SoundHandler.instance.PlaySound ("Plop");
-		GameObject _popup = Instantiate (characterSellectionPrefab) as GameObject;
+		GameObject _popup = Instantiate (characterSellectionPrefab);
 		_popup.SetActive (true);
 		_popup.transform.localScale = Vector3.zero;
 		_popup.transform.SetParent (GameObject.Find ("Canvas").transform, false);
@@ -253,7 +253,7 @@ public class AvatarUI : MonoBehaviour
 	public void OnInfo (string des)
 	{
 		SoundHandler.instance.PlaySound ("Plop");
-		GameObject _popup = Instantiate (infoPrefab) as GameObject;
+		GameObject _popup = Instantiate (infoPrefab);
 		_popup.SetActive (true);
 		_popup.transform.localScale = Vector3.zero;
 		// The false argument keeps the local scale set to zero above instead of fitting to the

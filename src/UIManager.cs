@@ -20,7 +20,7 @@ public class UIManager : MonoBehaviour
 	public void Fight (Player opponent)
 	{
 		SoundHandler.instance.PlaySound ("Plop");
-		GameObject _popup = Instantiate (chalengePopUpPrefab) as GameObject;
+		GameObject _popup = Instantiate (chalengePopUpPrefab);
 		_popup.SetActive (true);
 		_popup.transform.localScale = Vector3.zero;
 		_popup.transform.SetParent (GameObject.Find ("Canvas").transform, false);
