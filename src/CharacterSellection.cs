@@ -323,7 +323,7 @@ public class CharacterSellection : MonoBehaviour
 
     }
 
-    #region (*&*)
+    #region Next and Back buttons
     /// <summary>
     /// Each Next/Back pair steps one part through [min, max - 1] and wraps at both ends. For
     /// example, with min 1 and max 5, Next from 4 goes to 1 and Back from 1 goes to 4. A saved ID
